@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class C_Press : MonoBehaviour {
+	void Start () {
+	
+	}
+	
+	/// <summary>
+	/// Clears both press flags on the Animator, since nothing in this class calls it.
+	/// </summary>
+	void f_Reset_Press () {
+		gameObject.GetComponent<Animator>().SetBool ("press" , false);
+		gameObject.GetComponent<Animator>().SetBool ("press_fluid" , false);
+	}
+
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
