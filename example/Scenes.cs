@@ -185,6 +185,7 @@ public static class Scenes
 		GameObject lh_vacuum = f_Go("vacuum", lh_game, 0, 8, typeof(Animator));
 		GameObject lh_down = f_Sprite("hatch", lh_game, 0, -2);
 		GameObject lh_hatchOpen = f_Sprite("hatch_open", lh_game, 0, -2);
+		lh_hatchOpen.GetComponent<SpriteRenderer>().enabled = false;
 		ParticleSystem lc_freeze = f_Go("freeze_fx", lh_game, 0, 0, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 
 		// The charge indicators: their animation events hide and show the halos that C_Charge reads.
@@ -321,8 +322,7 @@ public static class Scenes
 		{
 			GameObject lh_powerUp = f_Go(la_powerUps[2 * i], lh_prefabs, 0, 0, typeof(SpriteRenderer), typeof(BoxCollider2D), la_powerUpTypes[i]);
 			lh_powerUp.tag = la_powerUps[2 * i + 1];
-			foreach (MonoBehaviour b in lh_powerUp.GetComponentsInChildren<MonoBehaviour>())
-				f_Sounds(b);
+			f_Sounds(lh_powerUp.GetComponent<MonoBehaviour>());
 			mc_game.enemys.Add(lh_powerUp);
 		}
 		#endregion
@@ -349,7 +349,7 @@ public static class Scenes
 			mc_map.ml_planetSystem.Add(f_Go("planets" + (i + 1), mc_map.mh_map, 0, 0, typeof(C_PlanetSystem)).GetComponent<C_PlanetSystem>());
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject lh_planet = f_Button("planet" + (i + 1), mc_map.ml_planetSystem[i / 3].gameObject, i < 3 ? -60 + 60 * i : 0, 0, "planet", 30, 30);
+			GameObject lh_planet = f_Button("planet" + (i + 1), mc_map.ml_planetSystem[i / 3].gameObject, i < 3 ? -60 + 60 * i : 0, 60, "planet", 30, 30);
 			C_Planet mc_planet = lh_planet.AddComponent<C_Planet>();
 			mc_planet.m_marker = f_Sprite("marker", lh_planet, 0, 18);
 			mc_planet.m_newPS = f_Sprite("new_planet", lh_planet, 0, 0);
@@ -358,9 +358,9 @@ public static class Scenes
 			mc_planet.m_amountStarOpen = la_starsToOpen[i];
 			mc_map.ml_planet.Add(mc_planet);
 		}
-		mc_map.m_leftArrow = f_Button("left_arrow", mc_map.mh_map, -95, 0, "left_arrow", 10, 10);
-		mc_map.m_rightArrow = f_Button("right_arrow", mc_map.mh_map, 95, 0, "right_arrow", 10, 10);
-		mc_map.mh_textStar = f_Text("stars_text", mc_map.mh_map, 0, -35, "");
+		mc_map.m_leftArrow = f_Button("left_arrow", mc_map.mh_map, -95, 60, "left_arrow", 10, 10);
+		mc_map.m_rightArrow = f_Button("right_arrow", mc_map.mh_map, 95, 60, "right_arrow", 10, 10);
+		mc_map.mh_textStar = f_Text("stars_text", mc_map.mh_map, 0, 25, "");
 
 		mc_map.mh_panel = f_Button("panel", lh_prefabs, 0, 0, "level", 150, 18);
 		C_Panel mc_panel = mc_map.mh_panel.AddComponent<C_Panel>();
