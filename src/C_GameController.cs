@@ -258,6 +258,7 @@ public class C_GameController : MonoBehaviour {
 		// a shot.
 		if (m_DescNow && Input.GetMouseButtonDown (0)) {
 			f_HideDescr();
+			dostup = false;
 			return;
 		}
 
@@ -634,10 +635,11 @@ public class C_GameController : MonoBehaviour {
 		if(Input.GetMouseButtonDown(0)) {
 			lastMousePos = Input.mousePosition;
 			touchDelta = Vector3.zero;
+			dostup = true;
 			
 			hit = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
 			ray = Camera.main.ScreenPointToRay (Input.mousePosition);
-		} else if(Input.GetMouseButtonUp(0) && !lose) {
+		} else if(Input.GetMouseButtonUp(0) && !lose && dostup) {
 			newMousePos = Input.mousePosition;
 			touchDelta = newMousePos - lastMousePos;
 			
