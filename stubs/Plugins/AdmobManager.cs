@@ -13,16 +13,16 @@ public class AdmobManager : MonoBehaviour
 		Instance = this;
 	}
 
-	void f_Write(string what)
+	void f_Show(string ad)
 	{
-		Debug.Log(isAdvertsDisabled ? "ads: disabled, " + what + " not shown" : "ads: " + what);
+		Debug.Log(isAdvertsDisabled ? "ads: disabled, " + ad + " not shown" : "ads: " + ad + " shown");
 	}
 
 	public void Init(bool testing, bool tagForChildren) { Debug.Log("ads: initialised"); }
-	public void LoadBanner(bool show) { f_Write("interstitial loaded"); }
-	public void ShowBanner() { f_Write("banner shown"); }
+	public void LoadBanner(bool show) { Debug.Log("ads: interstitial loaded"); }
+	public void ShowBanner() { f_Show("banner"); }
 	public void HideBanner() { Debug.Log("ads: banner hidden"); }
-	public void ShowInterstitial() { f_Write("interstitial shown"); }
+	public void ShowInterstitial() { f_Show("interstitial"); }
 
 	public void DisableAllAds()
 	{
