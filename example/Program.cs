@@ -136,7 +136,7 @@ public static class Program
 			if (lc_text != null)
 				ls_line += " \"" + lc_text.text + "\"";
 			SpriteRenderer lc_sprite = lc_renderer as SpriteRenderer;
-			if (lc_sprite != null && lc_sprite.sprite != null && lc_sprite.sprite.name != g.name)
+			if (lc_sprite != null && lc_sprite.sprite != null)
 				ls_line += " [" + lc_sprite.sprite.name + "]";
 			if (g.transform.localScale.x != 1)
 				ls_line += string.Format(CultureInfo.InvariantCulture, " x-scale {0:0.##}", g.transform.localScale.x);
