@@ -56,6 +56,8 @@ public class EventTests : GameTest
 		Assert.DoesNotContain("interstitial", m_out.ToString());
 		f_Type("wait 90", "tap play", "tap planet1", "wait 1", "tap Old Cells");
 		Assert.Contains("ads: interstitial shown", m_out.ToString());
+		f_Type("tap 10 10", "tap pause", "tap restart_level", "wait 0.2");
+		Assert.Single(m_out.ToString().Split('\n'), l => l.Contains("interstitial shown"));
 
 		m_out.GetStringBuilder().Clear();
 		ManagerGoogle.Instance.ShowSmallBanner();
