@@ -224,14 +224,7 @@ public static class Scenes
 		f_Sprite("evil", lh_body, 0, 0);
 		f_Sprite("evil_open", lh_body, 0, 0).GetComponent<SpriteRenderer>().enabled = false;
 		f_Sprite("fluid_frozen", mc_fluid.gameObject, 0, 0).GetComponent<SpriteRenderer>().enabled = false;
-		mc_fluid.enter_doors = mc_game.enter_doors;
 		mc_fluid.local_id = 2;
-		mc_fluid.freeze = lc_freeze;
-		mc_fluid.health = mc_game.health;
-		mc_fluid.teleport = lh_teleport;
-		mc_fluid.Vacuum_eff = lh_vacuum;
-		mc_fluid.press = lh_press;
-		mc_fluid.luk_open = lh_hatchOpen;
 
 		GameObject lh_simple = f_Go("Simple_bandit", lh_prefabs, 0, 0);
 		f_Sprite("shadow", lh_simple, 0, -1);
@@ -249,32 +242,16 @@ public static class Scenes
 			mc_simple.ml_skullGO.Add(f_Sprite("skull" + (i + 1), mc_simple.gameObject, -0.5f + 0.5f * i, 1.3f));
 			f_Sprite("skull_glow", mc_simple.ml_skullGO[i], 0, 0);
 		}
-		mc_simple.enter_doors = mc_game.enter_doors;
 		mc_simple.local_id = 1;
 		mc_simple.damage = 0.1f;
 		mc_simple.KD = 2;
-		mc_simple.text = mc_game.m_textCounter;
-		mc_simple.freeze = lc_freeze;
-		mc_simple.health = mc_game.health;
-		mc_simple.teleport = lh_teleport;
-		mc_simple.Vacuum_eff = lh_vacuum;
-		mc_simple.press = lh_press;
-		mc_simple.down = lh_down;
-		mc_simple.luk_open = lh_hatchOpen;
 
 		GameObject lh_heavy = f_Go("Heavy_bandit", lh_prefabs, 0, 0);
 		C_HeavyBandit mc_heavy = f_Hittable("heavy", lh_heavy, 0, 0, "enemy_heavy", 1.6f, 2.4f, typeof(Animator), typeof(C_HeavyBandit)).GetComponent<C_HeavyBandit>();
 		f_Sprite("heavy_norm", mc_heavy.gameObject, 0, 0);
-		mc_heavy.enter_doors = mc_game.enter_doors;
 		mc_heavy.local_id = 0;
 		mc_heavy.damage = 0.2f;
 		mc_heavy.KD = 3;
-		mc_heavy.freeze = lc_freeze;
-		mc_heavy.health = mc_game.health;
-		mc_heavy.teleport = lh_teleport;
-		mc_heavy.press = lh_press;
-		mc_heavy.down = lh_down;
-		mc_heavy.luk_open = lh_hatchOpen;
 
 		GameObject lh_souznik = f_Go("Souznik", lh_prefabs, 0, 0, typeof(Animator));
 		C_Souznik mc_souznik = f_Hittable("souznik", lh_souznik, 0, 0, "souznik", 1.6f, 2.4f, typeof(Animator), typeof(C_Souznik)).GetComponent<C_Souznik>();
@@ -285,35 +262,30 @@ public static class Scenes
 		f_Sprite("common_garbage", mc_souznik.gameObject, 0, 0, false);
 		mc_souznik.money = f_Sprite("money", mc_souznik.gameObject, 0, 1, false);
 		f_Go("money_fx", mc_souznik.money, 0, 0, typeof(Renderer), typeof(ParticleSystem));
-		mc_souznik.enter_doors = mc_game.enter_doors;
 		mc_souznik.local_id = 3;
 		mc_souznik.wrong_kill = ll_wrongKill;
 		mc_souznik.money_counter = lh_moneyCounter;
-		mc_souznik.text = mc_game.m_textCounter;
-		mc_souznik.freeze = lc_freeze;
-		mc_souznik.teleport = lh_teleport;
-		mc_souznik.Vacuum_eff = lh_vacuum;
-		mc_souznik.press = lh_press;
-		mc_souznik.down = lh_down;
-		mc_souznik.luk_open = lh_hatchOpen;
 
+		Dictionary<string, object> ll_shared = new Dictionary<string, object> { { "enter_doors", mc_game.enter_doors }, { "freeze", lc_freeze }, { "health", mc_game.health }, { "teleport", lh_teleport },
+			{ "Vacuum_eff", lh_vacuum }, { "press", lh_press }, { "down", lh_down }, { "luk_open", lh_hatchOpen }, { "text", mc_game.m_textCounter } };
 		foreach (MonoBehaviour b in new MonoBehaviour[] { mc_fluid, mc_simple, mc_heavy, mc_souznik })
 		{
+			// The scene objects that the mob scripts share, each given to the scripts that have that field.
+			foreach (KeyValuePair<string, object> p in ll_shared)
+				if (b.GetType().GetField(p.Key) != null)
+					b.GetType().GetField(p.Key).SetValue(b, p.Value);
 			f_Sprite("mark", b.gameObject, 0, 0).AddComponent<Animator>();
 			b.transform.Find("mark").GetComponent<SpriteRenderer>().enabled = false;
 			if (!(b is C_Fluid))
 			{
 				f_Go("skeleton", b.gameObject, 0, 0, typeof(SpriteRenderer), typeof(Animator)).SetActive(false);
-				f_Sprite("die_view", b.gameObject, 0, -0.66f, false);
+				b.GetType().GetField("die_view").SetValue(b, f_Sprite("die_view", b.gameObject, 0, -0.66f, false));
 			}
+			if (b.GetType().GetField("enemy_shoot") != null)
+				b.GetType().GetField("enemy_shoot").SetValue(b, f_Go("shoot", b.gameObject, 0, 0, typeof(ParticleSystem)).GetComponent<ParticleSystem>());
 			f_Sounds(b);
 			b.transform.parent.gameObject.SetActive(false);
 		}
-		mc_simple.die_view = mc_simple.transform.Find("die_view").gameObject;
-		mc_heavy.die_view = mc_heavy.transform.Find("die_view").gameObject;
-		mc_souznik.die_view = mc_souznik.transform.Find("die_view").gameObject;
-		mc_simple.enemy_shoot = f_Go("shoot", mc_simple.gameObject, 0, 0, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-		mc_heavy.enemy_shoot = f_Go("shoot", mc_heavy.gameObject, 0, 0, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 
 		mc_game.enemys = new List<GameObject> { lh_fluid, lh_simple, lh_heavy, lh_souznik };
 		string[] la_powerUps = { "freeze", "froze", "fire", "fire", "medkit", "health" };
