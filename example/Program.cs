@@ -105,8 +105,7 @@ public static class Program
 	}
 
 	/// <summary>
-	/// The first active object of that name, else the first that shows that text; for send, an
-	/// inactive object of that name too.
+	/// The first active object of that name, else the first that shows that text.
 	/// </summary>
 	static GameObject f_Find(string name)
 	{
