@@ -115,7 +115,6 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 	}
 
@@ -125,7 +124,6 @@ namespace UnityEngine
 	public class Collider2D : Component
 	{
 		public bool enabled = true;
-		public Vector2 offset;
 		public Vector2 size = new Vector2(1, 1);
 	}
 

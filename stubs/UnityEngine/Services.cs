@@ -65,7 +65,7 @@ namespace UnityEngine
 				if (lc_box == null || !lc_box.enabled || (layerMask & (1 << g.layer)) == 0)
 					continue;
 				Vector3 lv_scale = g.transform.lossyScale;
-				Vector3 lv_centre = g.transform.position + Vector3.Scale(lv_scale, lc_box.center);
+				Vector3 lv_centre = g.transform.position;
 				Vector3 lv_half = Vector3.Scale(lv_scale, lc_box.size) / 2f;
 				if (Math.Abs(ray.origin.x - lv_centre.x) > Math.Abs(lv_half.x) || Math.Abs(ray.origin.y - lv_centre.y) > Math.Abs(lv_half.y))
 					continue;
@@ -97,8 +97,7 @@ namespace UnityEngine
 				{
 					Vector3 lv_scale = g.transform.lossyScale;
 					Vector3 lv_pos = g.transform.position;
-					float lf_x = lv_pos.x + c.offset.x * lv_scale.x, lf_y = lv_pos.y + c.offset.y * lv_scale.y;
-					if (!c.enabled || Math.Abs(origin.x - lf_x) > Math.Abs(c.size.x * lv_scale.x) / 2f || Math.Abs(origin.y - lf_y) > Math.Abs(c.size.y * lv_scale.y) / 2f)
+					if (!c.enabled || Math.Abs(origin.x - lv_pos.x) > Math.Abs(c.size.x * lv_scale.x) / 2f || Math.Abs(origin.y - lv_pos.y) > Math.Abs(c.size.y * lv_scale.y) / 2f)
 						continue;
 					if (lv_pos.z < lf_bestZ)
 					{
