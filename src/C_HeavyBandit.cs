@@ -56,8 +56,7 @@ public class C_HeavyBandit : MonoBehaviour {
 		StartCoroutine(f_Teleport());
 		enter_doors[number_door].transform.GetChild(0).GetComponent<Animator>().SetBool("drag", false);
 		gameObject.GetComponent<Animator>().SetBool("down", false);
-		// Kept so the cooldown between shots can be compared with its starting value after KD is
-		// counted down.
+		// Kept so KD, counted down before each shot, can be set back to it for the next one.
 		m_startKD = KD;
 	}
 	
@@ -127,6 +126,7 @@ public class C_HeavyBandit : MonoBehaviour {
 		_sk.GetComponentInChildren<Animator>().Play("Die");
 		yield return new WaitForSeconds(1f);
 		enter_doors[number_door].GetComponent<C_Door>().isBusy = false;
+		enter_doors[number_door].GetComponent<C_Door>().isBusy_froze = false;
 		Destroy(gameObject.transform.parent.gameObject);
 	}
 	
@@ -169,10 +169,10 @@ public class C_HeavyBandit : MonoBehaviour {
 				} 
 				else if (touchDelta.y < -30 && C_GameController.froze_around_generate == false && C_GameController.m_pressReady == true) 
 				{	
-					enemy_shoot.Stop();
-					shot_s.Stop();
 					if (hit.collider.gameObject.tag == "enemy_heavy" && hit.collider.gameObject.GetComponent<C_HeavyBandit>().id == id && gameObject.GetComponent<Animator>().GetBool("up") == false)
 					{
+						enemy_shoot.Stop();
+						shot_s.Stop();
 						C_GameController.m_pressReady = false;
 						// Colliders are switched off at once so a second swipe cannot hit this
 						// bandit again mid-animation.
@@ -330,6 +330,7 @@ public class C_HeavyBandit : MonoBehaviour {
 				health.transform.localScale -= new Vector3 (damage, 0, 0);
 				yield return new WaitForSeconds (KD);
 				GetDamage = true;
+				KD = m_startKD;
 				StartCoroutine ("health_manipulate");
 
 			} 

@@ -267,6 +267,7 @@ public class C_SimpleBandit : MonoBehaviour
         yield return new WaitForSeconds(1f);
         make_fire = false;
         enter_doors[number_door].GetComponent<C_Door>().isBusy = false;
+        enter_doors[number_door].GetComponent<C_Door>().isBusy_froze = false;
         Destroy(gameObject.transform.parent.gameObject);
 
     }
@@ -312,8 +313,6 @@ public class C_SimpleBandit : MonoBehaviour
                     {
                         if (C_GameController.m_pumpReady)
                         {
-                            shot_s.Stop();
-
                             if (hit.collider.gameObject.tag == "enemy_simple")
                             {
                                 // Every bandit runs this same check on every release, so only the
@@ -324,6 +323,7 @@ public class C_SimpleBandit : MonoBehaviour
                                     // Using up the pump flag stops other bandits from being
                                     // vacuumed by the same charge.
                                     C_GameController.m_pumpReady = false;
+                                    shot_s.Stop();
                                     enemy_shoot.Stop();
                                     gameObject.GetComponent<PolygonCollider2D>().enabled = false;
                                     gameObject.GetComponent<BoxCollider2D>().enabled = false;
@@ -340,8 +340,6 @@ public class C_SimpleBandit : MonoBehaviour
                     {
                         if (C_GameController.m_pressReady)
                         {
-                            shot_s.Stop();
-
                             if (hit.collider.gameObject.tag == "enemy_simple")
                             {
                                 if (hit.collider.gameObject.GetComponent<C_SimpleBandit>().id == id)
@@ -349,6 +347,7 @@ public class C_SimpleBandit : MonoBehaviour
                                     // Using up the press flag makes the hatch drop work once per
                                     // charge.
                                     C_GameController.m_pressReady = false;
+                                    shot_s.Stop();
                                     enemy_shoot.Stop();
                                     die = true;
                                     gameObject.GetComponent<PolygonCollider2D>().enabled = false;
@@ -850,7 +849,7 @@ public class C_SimpleBandit : MonoBehaviour
                     GetDamage = true;
                     
                 }
-                else if(damage >= health.transform.localScale.x && die == false)
+                else if(damage >= health.transform.localScale.x && GetDamage && die == false && !is_froze)
                 {
                     shot_s.Play();
                     enemy_shoot.Play();

@@ -101,7 +101,7 @@ public class C_Souznik : MonoBehaviour
         // frames from starting it again.
         if (!teleporter)
         {
-            // Started by name so that f_fire, f_goDown and the freeze branch below can stop it
+            // Started by name so that f_fire, f_goDown, f_goUp and the freeze branch below can stop it
             // with StopCoroutine("f_DestroyEnemys"). A coroutine started through the IEnumerator
             // overload cannot be stopped by name.
             StartCoroutine("f_DestroyEnemys");
@@ -135,10 +135,11 @@ public class C_Souznik : MonoBehaviour
 
             f_ActionController();
 
-            // Checked every frame while the flag is set, so f_fire can be started on several
-            // frames. Each copy counts its own wrong kill unless the object is destroyed first.
+            // Checked every frame while the flag is set; die keeps f_fire to one copy, so the burn
+            // counts one wrong kill.
             if (C_GameController.fire_around && !die)
             {
+                die = true;
                 StartCoroutine("f_fire");
             }
 
@@ -177,6 +178,7 @@ public class C_Souznik : MonoBehaviour
         yield return new WaitForSeconds(1f);
         f_WrongKillAction();
         enter_doors[number_door].GetComponent<C_Door>().isBusy = false;
+        enter_doors[number_door].GetComponent<C_Door>().isBusy_froze = false;
 
         Destroy(gameObject.transform.parent.gameObject);
     }
@@ -398,7 +400,7 @@ public class C_Souznik : MonoBehaviour
         {
             gameObject.GetComponent<PolygonCollider2D>().enabled = false;
             gameObject.GetComponent<BoxCollider2D>().enabled = false;
-            gameObject.transform.Find("common_norm").GetComponent<Animator>().SetBool("run_c_l", true);
+            gameObject.transform.Find("common_norm").GetComponent<Animator>().SetBool("run_c_r", true);
             die = true;
             yield return new WaitForSeconds(1f);
 
@@ -487,6 +489,7 @@ public class C_Souznik : MonoBehaviour
 
     public IEnumerator f_goUp()
     {
+        StopCoroutine("f_DestroyEnemys");
         gameObject.GetComponent<PolygonCollider2D>().enabled = false;
         gameObject.GetComponent<BoxCollider2D>().enabled = false;
 

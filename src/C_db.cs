@@ -29,6 +29,7 @@ public class C_db : MonoBehaviour
 		{
 			ml_stringMap.Add(lc_sr.ReadLine());
 		}
+		lc_sr.Close();
 
 		int li_SectionCount = 0;
 		int li_LevelCount = 0;

@@ -83,11 +83,12 @@ public class C_Fluid : MonoBehaviour
 			if (C_GameController.fire_around && !die)
 			{	
 				enter_doors[number_door].GetComponent<C_Door>().isBusy = false;
+				enter_doors[number_door].GetComponent<C_Door>().isBusy_froze = false;
 				Destroy (gameObject.transform.parent.gameObject,2f);
 			}
             // froze_one stops this block from starting a second f_Froze during the same freeze
-            // window; f_Froze clears it at the very end.
-            if (C_GameController.froze_around_generate && !die && !froze_one)
+            // window; f_Froze clears it at the very end. A lunge already under way is not frozen.
+            if (C_GameController.froze_around_generate && !die && !froze_one && !m_isAtack)
             {               
                 froze_one = true;                
                 StopCoroutine("f_DestroyEnemys");
@@ -198,9 +199,8 @@ public class C_Fluid : MonoBehaviour
 							StartCoroutine("f_Camera");
 						}
 					}
-				// The crush swipe has no id check, so every fluid that sees the release and has a
-				// free m_pressReady can respond; the first one to clear the flag wins.
-				if (hit.collider.gameObject.tag == "enemy_fluid" && touchDelta.y < -30 && !C_GameController.froze_around_generate && C_GameController.m_pressReady) 
+				// The crush swipe takes the same id check, so only the pressed fluid opens its hatch.
+				if (hit.collider.gameObject.tag == "enemy_fluid" && hit.collider.gameObject.GetComponent<C_Fluid>().id == id && touchDelta.y < -30 && !C_GameController.froze_around_generate && C_GameController.m_pressReady) 
 					{
 						C_GameController.m_pressReady = false;
 						StartCoroutine(f_goDown());
@@ -235,6 +235,7 @@ public class C_Fluid : MonoBehaviour
 
 	IEnumerator f_goUp ()
 	{
+		StopCoroutine("f_DestroyEnemys");
 		die = true;
 		gameObject.GetComponent<PolygonCollider2D>().enabled = false;
 		gameObject.GetComponent<BoxCollider2D>().enabled = false;
