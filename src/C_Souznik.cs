@@ -101,9 +101,9 @@ public class C_Souznik : MonoBehaviour
         // frames from starting it again.
         if (!teleporter)
         {
-            // Started by name so that f_fire, f_goDown, f_goUp and the freeze branch below can stop it
-            // with StopCoroutine("f_DestroyEnemys"). A coroutine started through the IEnumerator
-            // overload cannot be stopped by name.
+            // Started by name so that f_fire, f_goDown, f_goUp and the freeze branch below can
+            // stop it with StopCoroutine("f_DestroyEnemys"). A coroutine started through the
+            // IEnumerator overload cannot be stopped by name.
             StartCoroutine("f_DestroyEnemys");
         }
 
