@@ -51,7 +51,6 @@ public class C_SimpleBandit : MonoBehaviour
     bool teleporter = true;
 
     public GameObject teleport;
-    string str;
 
     public TextMesh text;
 
@@ -490,8 +489,7 @@ public class C_SimpleBandit : MonoBehaviour
             gameObject.GetComponent<PolygonCollider2D>().enabled = false;
             gameObject.GetComponent<BoxCollider2D>().enabled = false;
             C_GameController.cash = 0;
-            str = C_GameController.cash.ToString();
-            text.text = str;
+            text.text = C_GameController.cash.ToString();
             run = true;
 
             // A frozen bandit that outlives its timer skips both door branches and falls into the

@@ -49,7 +49,6 @@ public class C_Souznik : MonoBehaviour
 
 
     public TextMesh text;
-    private string str;
 
     public GameObject Vacuum_eff;
     public GameObject down;
@@ -691,8 +690,7 @@ public class C_Souznik : MonoBehaviour
                         if (!C_GameController.lose)
                         {
                             C_GameController.cash += 10f;
-                            str = C_GameController.cash.ToString();
-                            text.text = str;
+                            text.text = C_GameController.cash.ToString();
                             yield return null;
                         }
                     }
@@ -838,8 +836,7 @@ public class C_Souznik : MonoBehaviour
     IEnumerator f_Teleport()
     {
         teleport_s.Play();
-        str = C_GameController.cash.ToString();
-        text.text = str;
+        text.text = C_GameController.cash.ToString();
 
         // The teleport effect sits 1.46 units above the door and the character 0.6 below it. Both
         // are placed before the fade-in starts.
