@@ -159,8 +159,7 @@ public class C_GameController : MonoBehaviour {
 		lose = false;
 		client_die = false;
 
-		GameObject temp = null;
-		temp = GameObject.Find ("wrong_kill");
+		GameObject temp = GameObject.Find ("wrong_kill");
 		if (temp != null) {
 			temp.SetActive (false);
 		}
