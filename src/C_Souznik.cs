@@ -227,7 +227,7 @@ public class C_Souznik : MonoBehaviour
                 {
                     if (!C_GameController.froze_around_generate)
                     {
-                        if ((hit.collider.gameObject.tag == "souznik"))
+                        if (hit.collider.gameObject.tag == "souznik")
                         {
                             if (hit.collider.gameObject.GetComponent<C_Souznik>().id == id)
                             {
@@ -252,7 +252,7 @@ public class C_Souznik : MonoBehaviour
                 }
                 else if (touchDelta.y > 30f && !C_GameController.froze_around_generate && C_GameController.m_pumpReady)
                 {
-                    if ((hit.collider.gameObject.tag == "souznik"))
+                    if (hit.collider.gameObject.tag == "souznik")
                     {
                         if (hit.collider.gameObject.GetComponent<C_Souznik>().id == id)
                         {
@@ -277,7 +277,7 @@ public class C_Souznik : MonoBehaviour
                 }
                 else if (touchDelta.y < -30f && !C_GameController.froze_around_generate && C_GameController.m_pressReady)
                 {
-                    if ((hit.collider.gameObject.tag == "souznik"))
+                    if (hit.collider.gameObject.tag == "souznik")
                     {
                         if (hit.collider.gameObject.GetComponent<C_Souznik>().id == id)
                         {
@@ -310,7 +310,7 @@ public class C_Souznik : MonoBehaviour
             {
                 if (touchDelta.y < -30f)
                 {
-                    if ((hit.collider.gameObject.tag == "souznik"))
+                    if (hit.collider.gameObject.tag == "souznik")
                     {
                         if (hit.collider.gameObject.GetComponent<C_Souznik>().id == id)
                         {
