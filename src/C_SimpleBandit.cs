@@ -420,10 +420,10 @@ public class C_SimpleBandit : MonoBehaviour
             _sprRend[i].sortingLayerName = "powerups";
         }
 
-        SpriteDeformerAnimation[] _sprRend2 = GetComponentsInChildren<SpriteDeformerAnimation>();
-        for (int i = 0; i < _sprRend2.Length; i++)
+        SpriteDeformerAnimation[] _sprDeformer = GetComponentsInChildren<SpriteDeformerAnimation>();
+        for (int i = 0; i < _sprDeformer.Length; i++)
         {
-            _sprRend2[i].renderer.sortingLayerName = "powerups";
+            _sprDeformer[i].renderer.sortingLayerName = "powerups";
         }
 
         Animator _anim = gameObject.transform.Find("bandit_norm").GetComponent<Animator>();
@@ -666,10 +666,10 @@ public class C_SimpleBandit : MonoBehaviour
             _sprRend[i].sortingLayerName = "Simple_bandit";
         }
 
-        SpriteDeformerAnimation[] _sprRend2 = GetComponentsInChildren<SpriteDeformerAnimation>();
-        for (int i = 0; i < _sprRend2.Length; i++)
+        SpriteDeformerAnimation[] _sprDeformer = GetComponentsInChildren<SpriteDeformerAnimation>();
+        for (int i = 0; i < _sprDeformer.Length; i++)
         {
-            _sprRend2[i].renderer.sortingLayerName = "Simple_bandit";
+            _sprDeformer[i].renderer.sortingLayerName = "Simple_bandit";
         }
 
         run = true;
