@@ -41,7 +41,7 @@ public class C_Planet : MonoBehaviour {
 		for (int i = 0; i < ml_levels.Count; i++) {
 			GameObject _panel = Instantiate (C_Map.instance.mh_panel, new Vector3 (0, 198-i*20, -250), Quaternion.identity) as GameObject;
 			
-			_panel.transform.FindChild ("branch_name").GetComponent<TextMesh>().text = ml_levels [i].m_nameBranch.ToString ();
+			_panel.transform.FindChild ("branch_name").GetComponent<TextMesh>().text = ml_levels [i].m_nameBranch;
 			_panel.transform.FindChild ("mission1").GetComponent<TextMesh>().text = ml_levels[i].m_Star1;
 			_panel.transform.FindChild ("mission2").GetComponent<TextMesh>().text = ml_levels[i].m_Star2;
 			_panel.transform.FindChild ("mission3").GetComponent<TextMesh>().text = ml_levels[i].m_Star3;
