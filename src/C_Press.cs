@@ -6,7 +6,7 @@ public class C_Press : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Clears both press flags on the Animator, since nothing in this class calls it.
+	/// Called by an animation event; clears both press flags on the Animator.
 	/// </summary>
 	void f_Reset_Press () {
 		gameObject.GetComponent<Animator>().SetBool ("press" , false);
